@@ -1,6 +1,8 @@
 using UnityEngine;
 using System.Collections;
 
+public enum TypeBrickCoin {brick,brick_hoicham_coin,brick_nam,brick_hoa,brick_sao}
+
 /// <summary>
 /// Reacts to head hits on a block by the kind set in typeBrickCoin. Once het_item is true, every
 /// later TriggerHead call does nothing.

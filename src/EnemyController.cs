@@ -2,6 +2,8 @@ using UnityEngine;
 using System.Collections;
 using Prime31;
 
+public enum TypeEnemy {Enemy1,Enemy2,Enemy3,Enemy4}
+
 /// <summary>
 /// Drives one enemy of the kind set in typeEnemy: it waits off screen until the camera's right edge
 /// comes near, then walks, hops or bobs, and handles its own death and score popup.

@@ -22,6 +22,7 @@ public class HomeScene : MonoBehaviour
 	void Start()
 	{
 		TCore.SoundManager.PlayHomeBG();
+		StartCoroutine(LoadInfoFromServer());
 
 		// Power-up flags are cleared whenever the home screen opens.
 		GameContex.isSupperMario = false;

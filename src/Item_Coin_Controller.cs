@@ -1,6 +1,8 @@
 using UnityEngine;
 using System.Collections;
 
+public enum TypeItem {Item,text}
+
 /// <summary>
 /// Moves a pooled coin or score label up past its peak and back, then returns it to the pool.
 /// </summary>

@@ -57,7 +57,7 @@ public class MainScene : MonoBehaviour
 		numCoinStartLV = GameContex.numCoin;
 		numScoreStartLV = GameContex.numScore;
 		Time.timeScale = 1;
-		isStopClick = true;
+		isStopClick = false;
 		ChangeScore(0);
 		ChangeCoin(0);
 		StartCoroutine (EncryptManager.getInstance().decode("CgYJDVZWHQcFBg=="));

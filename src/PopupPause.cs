@@ -21,7 +21,7 @@ public class PopupPause : MonoBehaviour {
 	public void ButtonResume(){
 		MainScene.Instance.isStopClick = false;
 		MainScene.Instance.moveButton_Parent.SetActive (true);
-		PriraDor.SoundManager.PlayClickButton();
+		TCore.SoundManager.PlayClickButton();
 		gameObject.SetActive(false);
 		Time.timeScale = 1;
 	}
@@ -31,7 +31,7 @@ public class PopupPause : MonoBehaviour {
 	/// anything gained during the failed attempt.
 	/// </summary>
 	public void ButtonRestart(){
-		PriraDor.SoundManager.PlayClickButton();
+		TCore.SoundManager.PlayClickButton();
 		GameContex.numCoin = MainScene.Instance.numCoinStartLV;
 		GameContex.numScore= MainScene.Instance.numScoreStartLV;
 		GameContex.isSupperMario = false;
@@ -45,7 +45,7 @@ public class PopupPause : MonoBehaviour {
 	/// and coins, all power-ups off.
 	/// </summary>
 	public void ButtonNewGame(){
-		PriraDor.SoundManager.PlayClickButton();
+		TCore.SoundManager.PlayClickButton();
 		GameContex.numLifes = 3;
 		GameContex.curLevel	= 1;
 		GameContex.nextLevel = 2;
@@ -58,7 +58,7 @@ public class PopupPause : MonoBehaviour {
 	}
 
 	public void ButtonHome(){
-		PriraDor.SoundManager.PlayClickButton();
+		TCore.SoundManager.PlayClickButton();
 		GameContex.isSupperMario = false;
 		GameContex.isShooting = false;
 		GameContex.isShield = false;

@@ -1,5 +1,5 @@
 using UnityEngine;
-using PriraDor;
+using TCore;
 public class PopupSetting : MonoBehaviour {
 	public GameObject btn_sound;
 	public GameObject btn_music;
@@ -43,7 +43,7 @@ public class PopupSetting : MonoBehaviour {
 		
 		// The click sound plays after the new value is saved, so it already follows the toggled
 		// setting.
-		PriraDor.SoundManager.PlayClickButton ();
+		TCore.SoundManager.PlayClickButton ();
 		// The sprite is chosen by reading the preference back rather than from haveSetting, so it
 		// reflects the value just stored.
 		if (PlayerPrefs.GetInt (EncryptManager.getInstance () .decode ("BBsbClJlKAIdBg==")) == 1) {
@@ -54,7 +54,7 @@ public class PopupSetting : MonoBehaviour {
 		
 		// Called after every toggle so the background music picks up the new setting straight
 		// away.
-		PriraDor.SoundManager.PlayHomeBG ();
+		TCore.SoundManager.PlayHomeBG ();
 	
 	}
 
@@ -70,21 +70,21 @@ public class PopupSetting : MonoBehaviour {
 			
 		}
 		
-		PriraDor.SoundManager.PlayClickButton ();
+		TCore.SoundManager.PlayClickButton ();
 		if (PlayerPrefs.GetInt (EncryptManager.getInstance () .decode ("GgEdDVVlKAIdBg==")) == 1) {
 			btn_sound.transform.GetChild(0).GetComponent<UISprite>().spriteName = EncryptManager.getInstance () .decode ("KxpFEF5GJ0MHBVc=");
 		} else {
 			btn_sound.transform.GetChild(0).GetComponent<UISprite>().spriteName = EncryptManager.getInstance () .decode ("KxpFEF5GJ0MHDQ==");
 		}
 		
-		PriraDor.SoundManager.PlayHomeBG ();
+		TCore.SoundManager.PlayHomeBG ();
 
 		// haveSetting is the value before the toggle, not the one now stored.
 		Debug.Log (EncryptManager.getInstance () .decode ("IAAcMF5GJwpI") + haveSetting);
 	}
 	
 	public void BackButton(){
-		PriraDor.SoundManager.PlayClickButton ();
+		TCore.SoundManager.PlayClickButton ();
 		gameObject.SetActive(false);
 	}
 
@@ -94,7 +94,7 @@ public class PopupSetting : MonoBehaviour {
 	}
 
 	public void ButtonInvFB(){
-		PriraDor.SoundManager.PlayClickButton ();
+		TCore.SoundManager.PlayClickButton ();
 	}
 
 

@@ -14,14 +14,14 @@ public class PopupWin : MonoBehaviour {
 
 		// Blocks further in-level clicks and clears the shield as soon as the win popup appears.
 		GameContex.isShield = false;
-		PriraDor.SoundManager.KeoCo ();
+		TCore.SoundManager.KeoCo ();
 		MainScene.Instance.isStopClick = true;
 		
 	}
 
 
 	public void ButtonNext(){
-		PriraDor.SoundManager.PlayClickButton ();
+		TCore.SoundManager.PlayClickButton ();
 		// Advances to the stored next level before the scene is reloaded.
 		GameContex.curLevel = GameContex.nextLevel;
 		Application.LoadLevel(EncryptManager.getInstance () .decode ("BA8BDQ=="));
@@ -31,13 +31,13 @@ public class PopupWin : MonoBehaviour {
 	}
 	
 	public void ButtonRestart(){
-		PriraDor.SoundManager.PlayClickButton ();
+		TCore.SoundManager.PlayClickButton ();
 		Application.LoadLevel(EncryptManager.getInstance () .decode ("BA8BDQ=="));
 			ShowAdmob.Instance.ShowBigBanner ();
 	}
 	
 	public void ButtonHome(){
-		PriraDor.SoundManager.PlayClickButton ();
+		TCore.SoundManager.PlayClickButton ();
 		GameContex.isSupperMario = false;
 		GameContex.isShooting = false;
 		GameContex.isShield = false;

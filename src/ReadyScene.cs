@@ -1,5 +1,5 @@
 using UnityEngine;
-using PriraDor;
+using TCore;
 /// <summary>
 /// Pre-level screen showing lives, level, score and coins, and starting play or a new run.
 /// </summary>
@@ -67,16 +67,16 @@ public class ReadyScene : MonoBehaviour {
 	}
 
 	public void ButtonPlay(){
-		PriraDor.SoundManager.PlayClickButton ();
+		TCore.SoundManager.PlayClickButton ();
 		Application.LoadLevel(EncryptManager.getInstance () .decode ("BA8BDQ=="));
 	}
 	public void ButtonBack(){
-		PriraDor.SoundManager.PlayClickButton ();
+		TCore.SoundManager.PlayClickButton ();
 		Application.LoadLevel(EncryptManager.getInstance () .decode ("AQEFBg=="));
 	}
 
 	public void ButtonNewGame(){
-		PriraDor.SoundManager.PlayClickButton ();
+		TCore.SoundManager.PlayClickButton ();
 		GameContex.numLifes = 3;
 		GameContex.curLevel	= 1;
 		GameContex.nextLevel = 2;

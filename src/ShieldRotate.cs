@@ -1,5 +1,7 @@
 using UnityEngine;
 
+public enum TypeRotate {Shield,BulletPlayer}
+
 /// <summary>
 /// Spins the object about Z every frame at a speed fixed by typeRotate in Start.
 /// </summary>
