@@ -40,8 +40,9 @@ namespace Prime31
 
 		float Sweep(BoxCollider2D box, float d, bool x, List<RaycastHit2D> hits)
 		{
-			if (!box.Box() || x && d == 0)
+			if (x && d == 0)
 				return d;
+			box.Bounds();
 			float reach = Math.Abs(d) + (x || d > 0 ? 0 : skin), allowed = Math.Abs(d);
 			Collider2D stop = null;
 			foreach (Collider2D c in Physics2D.Colliders()) {

@@ -18,13 +18,18 @@ namespace UnityEngine
 		{
 			if (destroyed || !enabled || !gameObject.live || !gameObject.active)
 				return false;
+			Bounds();
+			return true;
+		}
+
+		internal void Bounds()
+		{
 			Vector3 s = transform.lossyScale, p = transform.position;
 			float cx = p.x + offset.x * s.x, cy = p.y + offset.y * s.y;
 			xMin = cx - size.x * s.x / 2;
 			xMax = cx + size.x * s.x / 2;
 			yMin = cy - size.y * s.y / 2;
 			yMax = cy + size.y * s.y / 2;
-			return true;
 		}
 
 		internal Rigidbody2D attachedRigidbody {

@@ -17,5 +17,8 @@ class Reply(BaseHTTPRequestHandler):
         self.end_headers()
         self.wfile.write(body)
 
+    def log_message(self, *args):
+        pass
+
 
 HTTPServer(("127.0.0.1", int(sys.argv[1])), Reply).serve_forever()
