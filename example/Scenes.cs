@@ -157,7 +157,7 @@ public static class Scenes
 		GameObject mushroom = Engine.Prefab(Sprite("Mushroom", null, 0, 0, "mushroom"));
 		mushroom.tag = Decode("Bw8FPGFbJgAPF14=");
 		mushroom.layer = Items;
-		Mover(mushroom, 0.4f, 0.4f, Ground, Wall);
+		Mover(mushroom, 0.4f, 0.44f, Ground, Wall);
 		mushroom.AddComponent<Item_Nam_Controller>().groundMaskBrick = Mask(Wall);
 		GameObject flower = Engine.Prefab(Sprite("Flower", null, 0, 0, "flower"));
 		flower.tag = Decode("AQEJ");
@@ -167,7 +167,7 @@ public static class Scenes
 		GameObject star = Engine.Prefab(Sprite("Star", null, 0, 0, "star"));
 		star.tag = Decode("Gg8H");
 		star.layer = Items;
-		Mover(star, 0.4f, 0.4f, Ground, Wall);
+		Mover(star, 0.4f, 0.44f, Ground, Wall);
 		star.AddComponent<Item_Sao_Controller>().groundMaskBrick = Mask(Wall);
 
 		for (int n = 1; n <= 11; n++)
@@ -180,6 +180,7 @@ public static class Scenes
 		hero.AddComponent<tk2dSpriteAnimator>();
 		Mover(hero, 0.6f, 0.86f, Ground, Wall).GetComponent<BoxCollider2D>().offset = new Vector2(0, -0.07f);
 		PlayerController player = hero.AddComponent<PlayerController>();
+		player.jumpHeight = 1.2f;
 		player.shieldObj = Hidden(Sprite("shieldObj", hero, 0, 0, "shield"));
 		player.shieldObj.AddComponent<ShieldRotate>().typeRotate = TypeRotate.Shield;
 

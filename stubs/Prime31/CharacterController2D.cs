@@ -8,7 +8,7 @@ namespace Prime31
 {
 	public class CharacterController2D : MonoBehaviour
 	{
-		const float skin = 0.01f, tolerance = 0.001f;
+		const float skin = 0.01f, tolerance = 0.001f, depth = 0.05f;
 
 		public LayerMask platformMask;
 		public bool ignoreOneWayPlatformsThisFrame;
@@ -20,7 +20,8 @@ namespace Prime31
 		public event Action<Collider2D> onTriggerExitEvent;
 
 		// Moves along x, then along y, stopping at the first solid collider of platformMask that
-		// the box meets; colliders that it already overlaps are passed through.
+		// the box meets, and out of one that it has sunk into by a little; colliders that it
+		// overlaps deeper are passed through.
 		public void move(Vector3 delta)
 		{
 			BoxCollider2D box = GetComponent<BoxCollider2D>();
@@ -50,9 +51,9 @@ namespace Prime31
 					continue;
 				bool across = x ? box.yMin < c.yMax - tolerance && box.yMax > c.yMin + tolerance : box.xMin < c.xMax - tolerance && box.xMax > c.xMin + tolerance;
 				float gap = x ? (d > 0 ? c.xMin - box.xMax : box.xMin - c.xMax) : (d > 0 ? c.yMin - box.yMax : box.yMin - c.yMax);
-				if (across && gap >= -tolerance && gap <= reach) {
+				if (across && gap >= -depth && gap <= reach) {
 					reach = gap;
-					allowed = Math.Min(allowed, Math.Max(gap, 0));
+					allowed = Math.Min(allowed, gap);
 					stop = c;
 				}
 			}
