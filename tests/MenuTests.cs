@@ -96,7 +96,7 @@ public class MenuTests : Play
 		Do("frames 1", "click HomeButton ButtonPlay", "frames 1", "click ReadyScene ButtonPlay", "frames 2");
 		Assert.Equal(D("BA8BDQ=="), Scene);
 		Assert.True(Shown("level3"));
-		Do("open PopupPause", "click PopupPause ButtonHome", "frames 2", "click HomeButton ButtonPlay", "frames 1", "click ReadyScene ButtonBack", "frames 1");
+		Do("open PopupPause", "click PopupPause ButtonHome", "frames 1", "click ReadyScene ButtonBack", "frames 1");
 		Assert.Equal(D("AQEFBg=="), Scene);
 
 		Do("frames 1", "click HomeButton ButtonPlay", "frames 1", "click ReadyScene ButtonNewGame", "frames 2");
