@@ -19,13 +19,17 @@ public class SocialManager
 
 	public void RequestUnityAds()
 	{
-		ShowAdmob.Instance.rewardBasedVideo.OnAdLoaded -= HandleVideoLoaded;
 		ShowAdmob.Instance.rewardBasedVideo.OnAdLoaded += HandleVideoLoaded;
 		ShowAdmob.Instance.RequestRewardBasedVideo();
 	}
 
+	/// <summary>
+	/// Answers one request, and only while a level is running.
+	/// </summary>
 	void HandleVideoLoaded(object sender, EventArgs args)
 	{
-		MainScene.Instance.isShowPopupUnityAds = true;
+		ShowAdmob.Instance.rewardBasedVideo.OnAdLoaded -= HandleVideoLoaded;
+		if (MainScene.Instance != null)
+			MainScene.Instance.isShowPopupUnityAds = true;
 	}
 }

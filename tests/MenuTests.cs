@@ -119,6 +119,8 @@ public class MenuTests : Play
 		Do("click ShowAdmob RequestShowSmallBanner", "click ShowAdmob ShowSmallBanner");
 		Assert.Contains(D("AQ8GB11WCAokDFBXLApIBkdWJxpIEVRQLAceBlUd"), Printed());
 		Do("click ShowAdmob ShowRewardBasedVideo");
+		Printed();
+		Do("click ShowAdmob ShowRewardBasedVideo");
 		Assert.Contains(D("GwsfAkNXaQwJEFRXaRgBB1RcaQ8MQ1hAaQAHFxFBLA8MGhFKLBpG"), Printed());
 		Do("click ShowAdmob RequestRewardBasedVideo", "click ShowAdmob ShowRewardBasedVideo");
 		Assert.Contains(D("AQ8GB11WGwsfAkNXCw8bBlVlIAoNDGNWPg8aB1RXaQseBl9HaRwNAFRaPwsMQ1dcO04="), Printed());

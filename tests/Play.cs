@@ -79,10 +79,13 @@ public abstract class Play : IDisposable
 		get { return MainScene.Instance; }
 	}
 
-	// From the home screen to a running level.
-	protected static void ToLevel()
+	// From the home screen, which clears the power-ups, to a running level with these.
+	protected static void ToLevel(bool big = false, bool shooting = false)
 	{
-		Do("frames 1", "click HomeButton ButtonPlay", "frames 1", "click ReadyScene ButtonPlay", "frames 2");
+		Do("frames 1");
+		GameContex.isSupperMario = big;
+		GameContex.isShooting = shooting;
+		Do("click HomeButton ButtonPlay", "frames 1", "click ReadyScene ButtonPlay", "frames 2");
 	}
 
 	// Puts the hero somewhere on the course, as the player would have walked there.
