@@ -23,7 +23,9 @@ public static class Host
 		case "quit":
 			return false;
 		case "frames":
-			for (int i = int.Parse(arg); i > 0; i--)
+			if (!int.TryParse(arg, out int frames))
+				Console.WriteLine("not a number: " + arg);
+			for (; frames > 0; frames--)
 				Engine.Frame();
 			break;
 		case "key":
