@@ -48,7 +48,7 @@ public static class Host
 				Console.WriteLine("cannot press: " + arg);
 			break;
 		case "click":
-			Click(Find(arg, false), words.Length > 2 ? words[2] : "");
+			Click(arg, words.Length > 2 ? words[2] : "");
 			break;
 		case "open":
 			GameObject go = Find(arg, true);
@@ -70,21 +70,26 @@ public static class Host
 	static GameObject Find(string name, bool inactiveToo)
 	{
 		foreach (GameObject go in Engine.Live(inactiveToo))
-			if (go.name == name && (inactiveToo || go.active))
+			if (go.name == name)
 				return go;
 		return null;
 	}
 
 	// Calls a script's public method, as a UI button does; a parameter gets null.
-	static void Click(GameObject go, string method)
+	static void Click(string name, string method)
 	{
+		GameObject go = Find(name, false);
 		foreach (MonoBehaviour script in go == null ? new MonoBehaviour[0] : go.GetComponents<MonoBehaviour>())
 			foreach (MethodInfo m in script.GetType().GetMethods(BindingFlags.Instance | BindingFlags.Public))
 				if (m.Name == method) {
-					m.Invoke(script, new object[m.GetParameters().Length]);
+					try {
+						m.Invoke(script, new object[m.GetParameters().Length]);
+					} catch (TargetInvocationException e) {
+						Debug.Log(e.InnerException);
+					}
 					return;
 				}
-		Console.WriteLine("no object or method: " + (go == null ? "" : go.name) + " " + method);
+		Console.WriteLine("no object or method: " + name + " " + method);
 	}
 
 	// The camera's position, then each active object that shows something.
