@@ -3,11 +3,6 @@ using Xunit;
 
 public class LevelTests : Play
 {
-	static string Plays(string clip)
-	{
-		return "AudioSource plays " + D(clip);
-	}
-
 	[Fact]
 	public void LevelShowsTheHudAndItsLevelAndCountsDown()
 	{
@@ -66,7 +61,7 @@ public class LevelTests : Play
 		Place(1);
 		Printed();
 		Jump();
-		Assert.Contains(Plays("BwEcPGVBIAkPBkNsCxwBAFo="), Printed());
+		Assert.Contains("AudioSource plays " + D("BwEcPGVBIAkPBkNsCxwBAFo="), Printed());
 		Assert.Equal(0, GameContex.numCoin);
 
 		Place(5);
