@@ -30,7 +30,6 @@ namespace UnityEngine
 		{
 			roots.Remove(go);
 			go.inWorld = false;
-			go.template = true;
 			return go;
 		}
 

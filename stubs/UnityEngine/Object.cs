@@ -89,7 +89,7 @@ namespace UnityEngine
 		public int layer;
 		public Transform transform { get; private set; }
 		internal bool activeSelf = true;
-		internal bool keep, template, inWorld;
+		internal bool keep, inWorld;
 		internal readonly List<Component> components = new List<Component>();
 
 		public GameObject(string name)
