@@ -248,13 +248,13 @@ public static class Scenes
 		Brick_Item_Controller flowerBrick = Brick(level, "QuestionFlower", TypeBrickCoin.brick_hoa, 9, 2, 0, color);
 		flowerBrick.hoa_Obj = flower;
 		flowerBrick.nam_PhongtoObj = mushroom;
-		Box<BoxCollider2D>(Sprite("Step", level, 10.5f, 0.6f, "step"), 1, 1.2f, false).gameObject.layer = Wall;
-		Brick(level, "QuestionStar", TypeBrickCoin.brick_sao, 13, 2.5f, 0, color).sao_Obj = star;
+		Box<BoxCollider2D>(Sprite("Step", level, 11.5f, 0.6f, "step"), 1, 1.2f, false).gameObject.layer = Wall;
+		Brick(level, "QuestionStar", TypeBrickCoin.brick_sao, 14, 2.5f, 0, color).sao_Obj = star;
 
 		EnemyAt(level, TypeEnemy.Enemy1, 16, 0.25f);
 		EnemyAt(level, TypeEnemy.Enemy3, 18, 0.25f);
-		Box<BoxCollider2D>(Sprite("Pipe", level, 21, 1, "pipe"), 1.4f, 2, false).gameObject.layer = Wall;
-		GameObject plant = Sprite("Plant", level, 21, 1.4f, "plant");
+		Box<BoxCollider2D>(Sprite("Pipe", level, 21, 0.6f, "pipe"), 1.4f, 1.2f, false).gameObject.layer = Wall;
+		GameObject plant = Sprite("Plant", level, 21, 0.6f, "plant");
 		plant.tag = Decode("AQEJIl9nIQcc");
 		plant.layer = Enemy;
 		Box<BoxCollider2D>(plant, 0.6f, 1, true);
@@ -262,8 +262,8 @@ public static class Scenes
 		EnemyAt(level, TypeEnemy.Enemy2, 24, 0.25f);
 		EnemyAt(level, TypeEnemy.Enemy4, 31, 2);
 
-		Box<BoxCollider2D>(Sprite("PipeWarp", level, 34, 1, "pipe"), 1.4f, 2, false).gameObject.layer = Wall;
-		GameObject entrance = Obj("PipeEntrance", level, 34, 2.3f);
+		Box<BoxCollider2D>(Sprite("PipeWarp", level, 34, 0.6f, "pipe"), 1.4f, 1.2f, false).gameObject.layer = Wall;
+		GameObject entrance = Obj("PipeEntrance", level, 34, 1.5f);
 		Box<BoxCollider2D>(entrance, 1, 0.6f, true);
 		MatCongController pipe = entrance.AddComponent<MatCongController>();
 		pipe.typeMatCong = TypeMatCong.Doc;

@@ -40,7 +40,7 @@ public class EnemyTests : Play
 		Do("frames 20");
 		Assert.True(walker.transform.position.x < 16);
 		Until(() => walker.normalizedHorizontalSpeed > 0, 600);
-		Assert.InRange(walker.transform.position.x, 11, 11.6f);
+		Assert.InRange(walker.transform.position.x, 12, 12.6f);
 
 		Camera(18);
 		Until(() => shell.normalizedHorizontalSpeed > 0, 600);
@@ -98,7 +98,7 @@ public class EnemyTests : Play
 		ToLevel(true, true);
 		EnemyController walker = Enemy("Enemy1");
 		Camera(10);
-		Until(() => walker.transform.position.x < 12, 300);
+		Until(() => walker.transform.position.x < 13, 300);
 		Place(walker.transform.position.x - 1);
 		Until(() => !GameContex.isSupperMario, 100);
 		Assert.False(GameContex.isSupperMario || GameContex.isShooting);
@@ -115,12 +115,12 @@ public class EnemyTests : Play
 	{
 		ToLevel(true, true);
 		Transform plant = Obj("Plant").transform;
-		Until(() => plant.position.y > 2.4f, 500);
-		Until(() => plant.position.y <= 1.4f, 500);
-		Assert.Equal(1.4f, plant.position.y, 1);
+		Until(() => plant.position.y > 1.6f, 500);
+		Until(() => plant.position.y <= 0.6f, 500);
+		Assert.Equal(0.6f, plant.position.y, 1);
 
-		Until(() => plant.position.y > 2.4f, 500);
-		Place(19.7f, 2.9f);
+		Until(() => plant.position.y > 1.6f, 500);
+		Place(19.7f, 2.1f);
 		Do("press ButtonShoot", "frames 1", "release ButtonShoot", "frames 20");
 		Assert.False(plant.gameObject.active);
 		Assert.Equal(300, GameContex.numScore);
@@ -131,9 +131,9 @@ public class EnemyTests : Play
 	{
 		ToLevel();
 		Transform plant = Obj("Plant").transform;
-		Until(() => plant.position.y > 2.4f, 500);
+		Until(() => plant.position.y > 1.6f, 500);
 		GameContex.isShield = true;
-		Place(21, 3.5f);
+		Place(21, 2.7f);
 		Do("frames 20");
 		Assert.False(plant.gameObject.active);
 		Assert.Equal(300, GameContex.numScore);

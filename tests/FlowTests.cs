@@ -46,14 +46,14 @@ public class FlowTests : Play
 	public void PipeTakesTheHeroInAndSetsTheNextLevel()
 	{
 		ToLevel();
-		Place(34, 2.5f);
+		Place(34, 1.8f);
 		Assert.True(Shown("ButtonDown"));
 		Do("press ButtonDown", "frames 1", "release ButtonDown");
 		Assert.Equal(3, GameContex.nextLevel);
 		Assert.True(Main.isStopClick);
 		Do("frames 90");
 		Assert.True(Shown("PopupWin"));
-		Assert.True(Hero.position.y < 2);
+		Assert.True(Hero.position.y < 1);
 		Do("click PopupWin ButtonNext", "frames 2");
 		Assert.Equal(3, GameContex.curLevel);
 		Assert.True(Shown("level3"));

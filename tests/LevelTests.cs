@@ -99,7 +99,7 @@ public class LevelTests : Play
 		Assert.True(enemy.GetComponent<EnemyController>().enemyDieTriggerHead);
 		Assert.Equal(-facing, mushroom.localScale.x);
 
-		Place(13);
+		Place(14);
 		Jump(30);
 		Assert.Equal("Star", Main.Ins_Obj_Parent.transform.GetChild(1).name);
 		GameContex.isSupperMario = true;
@@ -142,12 +142,12 @@ public class LevelTests : Play
 		Assert.True(GameContex.isShooting && Shown("ButtonShoot"));
 		Assert.Equal(2000, GameContex.numScore);
 
-		Place(12);
+		Place(12.6f);
 		Do("frames 20", "press ButtonShoot", "frames 1", "release ButtonShoot", "frames 80");
 		Assert.True(Obj("Enemy1").GetComponent<EnemyController>().enemyDieTriggerHead);
 		Assert.Equal(2100, GameContex.numScore);
 
-		Place(13.2f);
+		Place(14.2f);
 		Jump(60);
 		Assert.True(GameContex.isShield);
 		Assert.Equal(3100, GameContex.numScore);

@@ -105,7 +105,7 @@ public class RuleTests : Play
 		ToLevel();
 		MatCongController pipe = Engine.Live(false).Find(go => go.name == "PipeEntrance").GetComponent<MatCongController>();
 		pipe.typeMatCong = TypeMatCong.Ngang;
-		Place(34, 2.5f);
+		Place(34, 1.8f);
 		Do("press ButtonDown", "frames 1", "release ButtonDown");
 		Assert.Equal(12, GameContex.nextLevel);
 	}
