@@ -166,7 +166,8 @@ public class MenuTests : Play
 	{
 		string script = Path.GetFullPath(Path.Combine(AppContext.BaseDirectory, "../../../../stubs/server/server.py"));
 		using (Process server = Process.Start(new ProcessStartInfo("python3") { ArgumentList = { script, ServerPort.ToString(), reply } })) {
-			System.Threading.Thread.Sleep(500);
+			for (int wait = 0; wait < 100 && !Listening(); wait++)
+				System.Threading.Thread.Sleep(100);
 			for (int i = 0, after = 10; i < 300 && after > 0; i++) {
 				Do("frames 1");
 				System.Threading.Thread.Sleep(20);
@@ -174,6 +175,17 @@ public class MenuTests : Play
 					after--;
 			}
 			server.Kill();
+		}
+	}
+
+	// True once the server stand-in takes connections; python can be slow to start on a busy machine.
+	static bool Listening()
+	{
+		try {
+			using (new System.Net.Sockets.TcpClient("127.0.0.1", ServerPort))
+				return true;
+		} catch (System.Net.Sockets.SocketException) {
+			return false;
 		}
 	}
 
