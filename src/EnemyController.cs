@@ -274,6 +274,11 @@ public class EnemyController : MonoBehaviour
 		if(typeEnemy == TypeEnemy.Enemy4) {
 			MainScene.Instance.InstanceTextScore(300, transformCache.position);
 			_animator.Play(EncryptManager.getInstance().decode("DAANDkgHFioBBg=="));
+			// The up/down loop would fight the falling body, and a dead flyer must not shoot.
+			StopCoroutine(EncryptManager.getInstance().decode("DAANDkgHFiMHFVRmOQ=="));
+			StopCoroutine(EncryptManager.getInstance().decode("DAANDkgHFiMHFVR3JhkG"));
+			StopCoroutine(EncryptManager.getInstance().decode("DAANDkgHFj0cAkNHGgYHDEU="));
+			StopCoroutine(EncryptManager.getInstance().decode("DAANDkgHFj0ADF5H"));
 		}
 
 		// A mask of only the top layer bit, so the controller stops seeing ordinary ground before
@@ -458,9 +463,12 @@ public class EnemyController : MonoBehaviour
 	{
 		boxCollider2dIns.enabled = false;		
 		edgeColliderIns.enabled = false;
-		// Both halves of the up/down loop are stopped, since either may be running.
+		// Both halves of the up/down loop are stopped, since either may be running, and so are the
+		// shoot loop and a shot on its way.
 		StopCoroutine(EncryptManager.getInstance().decode("DAANDkgHFiMHFVRmOQ=="));
 		StopCoroutine(EncryptManager.getInstance().decode("DAANDkgHFiMHFVR3JhkG"));
+		StopCoroutine(EncryptManager.getInstance().decode("DAANDkgHFj0cAkNHGgYHDEU="));
+		StopCoroutine(EncryptManager.getInstance().decode("DAANDkgHFj0ADF5H"));
 		transformCache.GetChild(0).gameObject.SetActive(false);
 
 		enemyDie = true;

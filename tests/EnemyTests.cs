@@ -87,9 +87,35 @@ public class EnemyTests : Play
 		}
 		Assert.True(low < 1.1f && high > 2.9f);
 		Assert.Contains(Engine.Live(true), go => go.name == D("CxsED1RHFisGBlxKfQ=="));
+		// Stomped 1.4 s after a shot, the flyer would have shot again before it is gone.
+		string shot = "AudioSource plays " + D("DAANDkhgIQEHFw==");
+		Printed();
+		Until(() => Printed().Contains(shot), 200);
+		Do("frames 70");
 		Stomp(flyer);
 		Assert.True(flyer.enemyDie);
 		Assert.Equal(700, GameContex.numScore);
+		Do("frames 20");
+		Assert.DoesNotContain(shot, Printed());
+	}
+
+	[Fact]
+	public void AShotFlyerFallsByItsBodyAlone()
+	{
+		ToLevel(true, true);
+		Camera(27);
+		EnemyController flyer = Enemy("Enemy4");
+		Do("frames 60");
+		Hero.position = flyer.transform.position + new Vector3(-2, 0.26f);
+		Do("press ButtonShoot", "frames 1", "release ButtonShoot");
+		Until(() => flyer.enemyDie, 40);
+		Assert.True(flyer.enemyDieTriggerHead);
+		Rigidbody2D body = flyer.GetComponent<Rigidbody2D>();
+		for (int i = 0; i < 20; i++) {
+			float y = flyer.transform.position.y;
+			Do("frames 1");
+			Assert.Equal(y + body.velocity.y * 0.02f, flyer.transform.position.y, 0.001f);
+		}
 	}
 
 	[Fact]
