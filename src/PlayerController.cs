@@ -241,7 +241,7 @@ public class PlayerController : MonoBehaviour
     // the Update loop contains a very simple example of moving the character around and controlling the animation
     void Update()
     {
-        if (!playerDie)
+        if (!playerDie && !isTriggerMatCong)
         {
             if (_controller.isGrounded)
             {
@@ -430,7 +430,7 @@ public class PlayerController : MonoBehaviour
             // velocity.
             _velocity = _controller.velocity;
         }
-        else
+        else if (playerDie)
         {
             // the player die action
             if (
@@ -1047,7 +1047,7 @@ public class PlayerController : MonoBehaviour
     public void PlayerTrigger_CongNgang()
     {
         // Pipe entry: collider off, sort order 0, controller destroyed and body made dynamic.
-        // isTriggerMatCong stops the FixedUpdate probes.
+        // isTriggerMatCong stops Update and the FixedUpdate probes.
         isTriggerMatCong = true;
         collider2D.enabled = false;
         GetComponent<tk2dSprite>().SortingOrder = 0;

@@ -48,12 +48,14 @@ public class FlowTests : Play
 		ToLevel();
 		Place(34, 1.8f);
 		Assert.True(Shown("ButtonDown"));
-		Do("press ButtonDown", "frames 1", "release ButtonDown");
+		Do("press ButtonDown", "frames 1", "release ButtonDown", "key RightArrow");
 		Assert.Equal(3, GameContex.nextLevel);
 		Assert.True(Main.isStopClick);
 		Do("frames 90");
 		Assert.True(Shown("PopupWin"));
 		Assert.True(Hero.position.y < 1);
+		Assert.Equal(34, Hero.position.x);
+		Do("unkey RightArrow");
 		Do("click PopupWin ButtonNext", "frames 2");
 		Assert.Equal(3, GameContex.curLevel);
 		Assert.True(Shown("level3"));
