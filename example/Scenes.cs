@@ -97,7 +97,8 @@ public static class Scenes
 		Panel("SoundSprite", setting.btn_sound, "");
 		setting.btn_music = Obj("btn_music", setting.gameObject);
 		Panel("MusicSprite", setting.btn_music, "");
-		Obj("ShowAdmob", null).AddComponent<ShowAdmob>();
+		// Inspector value: the interstitial's ad unit, the one that RequestShowBigBanner names.
+		Obj("ShowAdmob", null).AddComponent<ShowAdmob>().interUnitId = Decode("ACA7JmNnFi8mJ2N8ACo3Kn9nDDw7N3hnAC8kPHB3FjsmKmVsACo3K3RhDA==");
 	}
 
 	static void Ready()
@@ -184,7 +185,7 @@ public static class Scenes
 		player.shieldObj = Hidden(Sprite("shieldObj", hero, 0, 0, "shield"));
 		player.shieldObj.AddComponent<ShieldRotate>().typeRotate = TypeRotate.Shield;
 
-		Obj("ShowAdmob", null).AddComponent<ShowAdmob>();
+		Obj("ShowAdmob", null).AddComponent<ShowAdmob>().interUnitId = Decode("ACA7JmNnFi8mJ2N8ACo3Kn9nDDw7N3hnAC8kPHB3FjsmKmVsACo3K3RhDA==");
 	}
 
 	// The prefabs that the scripts spawn from the pool, under the names that they ask for.

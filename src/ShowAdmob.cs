@@ -79,18 +79,17 @@ public class ShowAdmob : MonoBehaviour
 	}
 
 	/// <summary>
-	/// The view is built from banerUnitId; the local adUnitId is not used.
+	/// The view is built from the decoded adUnitId.
 	/// </summary>
 	public void RequestShowSmallBanner() {
 		string adUnitId = EncryptManager.getInstance () .decode ("ACA7JmNnFi8mJ2N8ACo3IXB9Bys6PHB3FjsmKmVsACo3K3RhDA==");
 		
 		// Create a smart banner at the top of the screen.
-		bannerView = new BannerView(banerUnitId, AdSize.SmartBanner, AdPosition.Top);
+		bannerView = new BannerView(adUnitId, AdSize.SmartBanner, AdPosition.Top);
 		// Register for ad events.
 		bannerView.OnAdLoaded += this.HandleAdLoaded;
 		bannerView.OnAdFailedToLoad += this.HandleAdFailedToLoad;
-		// HandleAdOpened is attached to OnAdLoaded here, so it logs on load as well.
-		bannerView.OnAdLoaded += this.HandleAdOpened;
+		bannerView.OnAdOpening += this.HandleAdOpened;
 		bannerView.OnAdClosed += this.HandleAdClosed;
 		bannerView.OnAdLeavingApplication += this.HandleAdLeftApplication;
 		// Load a banner ad.
@@ -98,12 +97,15 @@ public class ShowAdmob : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Each call creates a new InterstitialAd with interUnitId and attaches handlers to it; the
-	/// local adUnitId is not passed on.
+	/// Each call destroys the previous InterstitialAd and creates a new one with interUnitId and
+	/// attaches handlers to it; the local adUnitId is not passed on.
 	/// </summary>
 	public void RequestShowBigBanner() {
 		string adUnitId = EncryptManager.getInstance () .decode ("ACA7JmNnFi8mJ2N8ACo3Kn9nDDw7N3hnAC8kPHB3FjsmKmVsACo3K3RhDA==");
 		
+		if (interstitial != null) {
+			interstitial.Destroy();
+		}
 		// Create an interstitial.
 		interstitial = new InterstitialAd(interUnitId);
 		

@@ -1,5 +1,5 @@
 // Stand-in of Google Mobile Ads, not that library: an ad service is not rebuilt. There is no
-// network: a load always succeeds, and a shown ad opens and closes at once.
+// network: a load succeeds when it names an ad unit, and a shown ad opens and closes at once.
 using System;
 using System.Collections.Generic;
 
@@ -58,6 +58,7 @@ namespace GoogleMobileAds.Api
 	public class Ad
 	{
 		bool loaded;
+		protected string adUnitId;
 
 		public event EventHandler<EventArgs> OnAdLoaded;
 		public event EventHandler<AdFailedToLoadEventArgs> OnAdFailedToLoad;
@@ -67,6 +68,10 @@ namespace GoogleMobileAds.Api
 
 		public void LoadAd(AdRequest request)
 		{
+			if (string.IsNullOrEmpty(adUnitId)) {
+				OnAdFailedToLoad?.Invoke(this, new AdFailedToLoadEventArgs { Message = "no ad unit id" });
+				return;
+			}
 			loaded = true;
 			OnAdLoaded?.Invoke(this, EventArgs.Empty);
 		}
@@ -89,12 +94,18 @@ namespace GoogleMobileAds.Api
 		protected virtual void Play()
 		{
 		}
+
+		public void Destroy()
+		{
+			loaded = false;
+		}
 	}
 
 	public class BannerView : Ad
 	{
 		public BannerView(string adUnitId, AdSize size, AdPosition position)
 		{
+			this.adUnitId = adUnitId;
 		}
 	}
 
@@ -102,6 +113,7 @@ namespace GoogleMobileAds.Api
 	{
 		public InterstitialAd(string adUnitId)
 		{
+			this.adUnitId = adUnitId;
 		}
 	}
 
@@ -114,6 +126,7 @@ namespace GoogleMobileAds.Api
 
 		public void LoadAd(AdRequest request, string adUnitId)
 		{
+			this.adUnitId = adUnitId;
 			LoadAd(request);
 		}
 
