@@ -51,9 +51,7 @@ public class HomeScene : MonoBehaviour
 
 	void Update()
 	{
-		// GetKey is true on every frame the key is held, so these calls repeat until it is
-		// released.
-		if(Input.GetKey(KeyCode.Escape)) {
+		if(Input.GetKeyDown(KeyCode.Escape)) {
 			TCore.SoundManager.Pause();
 			TCore.SoundManager.PlayClickButton();
 

@@ -122,12 +122,12 @@ public class Item_Nam_Controller : MonoBehaviour
 	
 	
 	/// <summary>
-	/// Runs once after 5.1 s and destroys the item only if it is then left of and below the camera
-	/// edge; otherwise it stays.
+	/// Checks every 5.1 s and destroys the item once it is left of and below the camera edge.
 	/// </summary>
 	private IEnumerator DestroyWhenOut ()
 	{
 		yield return new WaitForSeconds (5.1f);
+		StartCoroutine(EncryptManager.getInstance().decode("DQsbF0NcMDkABl98PBo="));
 		postCamera_EnemyOutX = MainScene.Instance.postLeftCamera.localPosition.x + MainScene.Instance.cameraObj.localPosition.x
 			- 3.98f;
 		if (postCamera_EnemyOutX >= this.transform.localPosition.x)

@@ -134,7 +134,7 @@ public class MainScene : MonoBehaviour
 	{
 		// Escape pauses only while play is active; unlike the pause button it does not set
 		// isStopClick.
-		if (Input.GetKey(KeyCode.Escape) && !isStopClick)
+		if (Input.GetKeyDown(KeyCode.Escape) && !isStopClick)
 			{
 				TCore.SoundManager.Pause();
 				popupPause.SetActive (true);
