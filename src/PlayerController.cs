@@ -534,7 +534,7 @@ public class PlayerController : MonoBehaviour
                             // that collider must be a child of the enemy.
                             if (raycastHit2D.collider.transform.gameObject.tag == EncryptManager.getInstance().decode("IQsJB25WJwsFGg==") && !_controller.isGrounded && posBefore < posAfter)
                             {
-                                EnemyController enemyController = (EnemyController)raycastHit2D.collider.transform.parent.GetComponent<EnemyController>();
+                                EnemyController enemyController = raycastHit2D.collider.transform.parent.GetComponent<EnemyController>();
                                 if (!enemyController.enemyDie)
                                 {
                                     if(!GameContex.isShield)
@@ -543,7 +543,7 @@ public class PlayerController : MonoBehaviour
                                         // this is sqrt(0.51 * 1.2 * 5) ≈ 1.75. The immediate move
                                         // lifts the player in this step instead of waiting for
                                         // Update.
-                                        _velocity.y = Mathf.Sqrt((float)0.51f * jumpHeight * -gravity);
+                                        _velocity.y = Mathf.Sqrt(0.51f * jumpHeight * -gravity);
                                         _controller.move(_velocity * Time.deltaTime);
                                         if (!playerDie)
                                         {
@@ -578,7 +578,7 @@ public class PlayerController : MonoBehaviour
                                 {
                                     if (!GameContex.isShield && !baovePlayer)
                                     {
-                                        _velocity.y = Mathf.Sqrt((float)0.51f * jumpHeight * -gravity);
+                                        _velocity.y = Mathf.Sqrt(0.51f * jumpHeight * -gravity);
                                         _controller.move(_velocity * Time.deltaTime);
                                         if (!playerDie)
                                         {
@@ -609,7 +609,7 @@ public class PlayerController : MonoBehaviour
                                     {
                                         if (transformGamObjCache.localPosition.y < ((raycastHit2D.collider.transform.localPosition.y + 0.398f)) && posBefore >= posAfter)
                                         {
-                                            EnemyController enemyController = (EnemyController)raycastHit2D.collider.transform.GetComponent<EnemyController>();
+                                            EnemyController enemyController = raycastHit2D.collider.transform.GetComponent<EnemyController>();
                                             if (GameContex.isShield)
                                             {
                                                 enemyController.EnemyDie_TriggerHead();
@@ -867,7 +867,7 @@ public class PlayerController : MonoBehaviour
                 // Double jump on a second tap while jumpX2ClickDup is set, which lasts 0.268 s
                 // after a grounded tap. Speed is sqrt(1.43748 × 5) ≈ 2.68 for gravity -5,
                 // independent of jumpHeight, less one frame of gravity.
-                _velocity.y = Mathf.Sqrt((float)1.43748f * -gravity);
+                _velocity.y = Mathf.Sqrt(1.43748f * -gravity);
                 _velocity.y += gravity * 0.56f * Time.deltaTime;
                 isPlayerJumpX2 = true;
                 isOkPressX2 = false;
@@ -892,7 +892,7 @@ public class PlayerController : MonoBehaviour
 
     IEnumerator ReadyJumpX2Again()
     {
-        yield return new WaitForSeconds((float)0.268f);
+        yield return new WaitForSeconds(0.268f);
         jumpX2ClickDup = false;
         
     }
@@ -936,7 +936,7 @@ public class PlayerController : MonoBehaviour
             // At most one shot per 0.268 s (ReadyShootAgain).
             if (readyShootAgain)
             {
-                Transform instanceBullet = (Transform)PathologicalGames.PoolManager.Pools[EncryptManager.getInstance().decode("GQEHD0I=")]
+                Transform instanceBullet = PathologicalGames.PoolManager.Pools[EncryptManager.getInstance().decode("GQEHD0I=")]
                     .Spawn(EncryptManager.getInstance().decode("CxsED1RHFj4EAkhWOw=="), Vector3.zero, Quaternion.identity);
                 
                 
@@ -967,7 +967,7 @@ public class PlayerController : MonoBehaviour
 
     IEnumerator ReadyShootAgain()
     {
-        yield return new WaitForSeconds((float)0.268f);
+        yield return new WaitForSeconds(0.268f);
         readyShootAgain = true;
     }
 
