@@ -241,15 +241,15 @@ public class Brick_Item_Controller : MonoBehaviour {
 
 	void Instance_Hoa()
 	{
-		GameObject ins_Nam = (GameObject)Instantiate(hoa_Obj , Vector3.zero , Quaternion.identity);
-		Transform transIns = ins_Nam.transform;
+		GameObject ins_Hoa = (GameObject)Instantiate(hoa_Obj , Vector3.zero , Quaternion.identity);
+		Transform transIns = ins_Hoa.transform;
 		transIns.localPosition = new Vector3 (trans_Brick_Cache.localPosition.x + trans_Brick_Cache.parent.transform.localPosition.x, posY_BrickMax, 0);
 		transIns.parent = MainScene.Instance.Ins_Obj_Parent.transform;	
 	}
 	void Instance_Sao()
 	{
-		GameObject ins_Nam = (GameObject)Instantiate(sao_Obj , Vector3.zero , Quaternion.identity);
-		Transform transIns = ins_Nam.transform;
+		GameObject ins_Sao = (GameObject)Instantiate(sao_Obj , Vector3.zero , Quaternion.identity);
+		Transform transIns = ins_Sao.transform;
 		transIns.localPosition = new Vector3 (trans_Brick_Cache.localPosition.x + trans_Brick_Cache.parent.transform.localPosition.x, posY_BrickMax, 0);
 		transIns.parent = MainScene.Instance.Ins_Obj_Parent.transform;		
 	}

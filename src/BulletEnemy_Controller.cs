@@ -7,7 +7,7 @@ using System.Collections;
 /// </summary>
 public class BulletEnemy_Controller : MonoBehaviour {
 
-	Transform tranform_Cache;
+	Transform transform_Cache;
 
 	float pos_BulletEnemyOutX;
 
@@ -15,13 +15,13 @@ public class BulletEnemy_Controller : MonoBehaviour {
 
 	void Awake () 
 	{
-		tranform_Cache = gameObject.transform;
+		transform_Cache = gameObject.transform;
 
 	}
 
 	void Update ()
 	{
-		tranform_Cache.Translate(Vector3.left * 1.56f * Time.deltaTime);
+		transform_Cache.Translate(Vector3.left * 1.56f * Time.deltaTime);
 	}
 
 	void FixedUpdate ()

@@ -17,16 +17,16 @@ public class EnemyHoaController : MonoBehaviour
 	{
 		posDown = transform.localPosition.y;
 		posUp = posDown + 1.011f;
-		// Int Range excludes the top, so num runs 0.1 to 1.5 with the default 16; only draws of 10
-		// or less (10 of 15) make this enemy move at all.
-		float num = Random.Range(1, numRandomRunMax) / 10f;
+		// Int Range excludes the top, so numRandomRun runs 0.1 to 1.5 with the default 16; only draws
+		// of 10 or less (10 of 15) make this enemy move at all.
+		float numRandomRun = Random.Range(1, numRandomRunMax) / 10f;
 
 		// A random first delay between 0.1 and 3.5 s, so several of these enemies don't rise in
 		// step.
 		float timestart = Random.Range(1, 36) / 10f;
 
-		if(num <= 1) {
-			StartCoroutine(Start_MoveUp_Fist(timestart));
+		if(numRandomRun <= 1) {
+			StartCoroutine(Start_MoveUp_First(timestart));
 		}
 	}
 
@@ -38,7 +38,7 @@ public class EnemyHoaController : MonoBehaviour
 		}
 	}
 
-	IEnumerator Start_MoveUp_Fist(float time)
+	IEnumerator Start_MoveUp_First(float time)
 	{
 		yield return new WaitForSeconds(time);
 		StartCoroutine(EncryptManager.getInstance().decode("DAANDkhsBAEeBmRD"));

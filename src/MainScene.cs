@@ -169,9 +169,9 @@ public class MainScene : MonoBehaviour
         {
 			Transform ins = PoolManager.Pools[EncryptManager.getInstance().decode("GQEHD0I=")].Spawn (EncryptManager.getInstance().decode("HQsQF2JQJhwNIUNaKgU="), Vector3.zero, Quaternion.identity);
 			ins.GetComponent<tk2dTextMesh>().text = EncryptManager.getInstance().decode(string.Empty)+numScoreAdd;
-			Item_Coin_Controller ieter = ins.GetComponent<Item_Coin_Controller>();
-			ieter.posY_ScoreTextMax = posIns.y + 1.6f;
-			ieter.TextScoreInsStartMove();
+			Item_Coin_Controller item_ins = ins.GetComponent<Item_Coin_Controller>();
+			item_ins.posY_ScoreTextMax = posIns.y + 1.6f;
+			item_ins.TextScoreInsStartMove();
 			ins.localPosition = posIns;
 			ChangeScore (numScoreAdd);
         }

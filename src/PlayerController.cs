@@ -62,7 +62,7 @@ public class PlayerController : MonoBehaviour
 
         MainScene.Instance.btn_PlayerLeft.onUp.AddListener(Btn_PlayerLeftUp);
         MainScene.Instance.btn_PlayerRight.onUp.AddListener(Btn_PlayerRightUp);
-        MainScene.Instance.btn_PlayerJump.onUp.AddListener(Btn_PlayerJumptUp);
+        MainScene.Instance.btn_PlayerJump.onUp.AddListener(Btn_PlayerJumpUp);
         MainScene.Instance.btn_PlayerJump.onPressed.AddListener(Btn_PlayerJumpPress);
         MainScene.Instance.btn_PlayerDown.onUp.AddListener(Btn_PlayerDownUp);
         MainScene.Instance.btn_PlayerShoot.onUp.AddListener(Btn_PlayerShootUp);
@@ -920,7 +920,7 @@ public class PlayerController : MonoBehaviour
         }
     }
 
-    public void Btn_PlayerJumptUp()
+    public void Btn_PlayerJumpUp()
     {
         // Release resets the hold counter and the double-jump state.
         isOkPressX2 = false;
